@@ -78,16 +78,17 @@ namespace Beltaro.ServicePack.Windows.Forms
                             {
                                 nodeModulo = tvFontesSP.Nodes.Add(item.DescricaoModulo);
                                 descricaoModulo = item.DescricaoModulo;
+                                codigoTransacao = "";
                             }
                             if (descricaoModulo == item.DescricaoModulo && codigoTransacao != item.CodigoTransacao)
                             {
                                 nodeTransacao = new TreeNode(item.CodigoTransacao);
                                 nodeModulo.Nodes.Add(nodeTransacao);
                                 codigoTransacao = item.CodigoTransacao;
-
-                                nodeVersao = new TreeNode(item.DescricaoBeltaroVersao);
-                                nodeTransacao.Nodes.Add(nodeVersao);
                             }
+
+                            nodeVersao = new TreeNode(item.DescricaoBeltaroVersao);
+                            nodeTransacao.Nodes.Add(nodeVersao);
                         }
                     }
                     break;
