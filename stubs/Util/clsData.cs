@@ -1,5 +1,6 @@
 // Stand-in for the maker's Util library (clsData), which can't be had here: only the members that this
 // program calls, doing real ADO.NET work through System.Data.SqlClient.
+using System;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -31,13 +32,12 @@ namespace Util.Classes
 
         public DataTable GetDataTable(CommandType commandType, string strCommand, string strConnectionString)
         {
-            DataTable table = new DataTable();
-            using (SqlConnection connection = new SqlConnection(strConnectionString))
-            using (SqlDataAdapter adapter = new SqlDataAdapter(NewCommand(commandType, strCommand, null, connection)))
+            return Execute(commandType, strCommand, null, strConnectionString, command =>
             {
-                adapter.Fill(table);
-            }
-            return table;
+                DataTable table = new DataTable();
+                new SqlDataAdapter(command).Fill(table);
+                return table;
+            });
         }
 
         public int GetNonQuery(CommandType commandType, string strCommand, string strConnectionString)
@@ -47,11 +47,7 @@ namespace Util.Classes
 
         public int GetNonQuery(CommandType commandType, string strCommand, SqlParameter[] parameters, string strConnectionString)
         {
-            using (SqlConnection connection = new SqlConnection(strConnectionString))
-            {
-                connection.Open();
-                return NewCommand(commandType, strCommand, parameters, connection).ExecuteNonQuery();
-            }
+            return Execute(commandType, strCommand, parameters, strConnectionString, command => command.ExecuteNonQuery());
         }
 
         public object GetScalar(CommandType commandType, string strCommand, string strConnectionString)
@@ -61,19 +57,22 @@ namespace Util.Classes
 
         public object GetScalar(CommandType commandType, string strCommand, SqlParameter[] parameters, string strConnectionString)
         {
-            using (SqlConnection connection = new SqlConnection(strConnectionString))
-            {
-                connection.Open();
-                return NewCommand(commandType, strCommand, parameters, connection).ExecuteScalar();
-            }
+            return Execute(commandType, strCommand, parameters, strConnectionString, command => command.ExecuteScalar());
         }
 
-        static SqlCommand NewCommand(CommandType commandType, string strCommand, SqlParameter[] parameters, SqlConnection connection)
+        /// <summary>
+        /// Runs the command on a new connection to strConnectionString, closed afterwards.
+        /// </summary>
+        static T Execute<T>(CommandType commandType, string strCommand, SqlParameter[] parameters, string strConnectionString, Func<SqlCommand, T> execute)
         {
-            SqlCommand command = new SqlCommand(strCommand, connection) { CommandType = commandType };
-            if (parameters != null)
-                command.Parameters.AddRange(parameters);
-            return command;
+            using (SqlConnection connection = new SqlConnection(strConnectionString))
+            using (SqlCommand command = new SqlCommand(strCommand, connection) { CommandType = commandType })
+            {
+                if (parameters != null)
+                    command.Parameters.AddRange(parameters);
+                connection.Open();
+                return execute(command);
+            }
         }
     }
 }
