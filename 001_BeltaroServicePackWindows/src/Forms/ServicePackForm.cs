@@ -39,9 +39,9 @@ namespace Beltaro.ServicePack.Windows.Forms
 
         private void btnFontes_Click(object sender, EventArgs e)
         {
-            new FontesSPForm(clbServicePack.CheckedItems,
-                             new FileInfo(Path.Combine(Path.GetTempPath(), "BeltaroServicePack", "FontesSP.xml")),
-                             txtSenha.Text).ShowDialog(this);
+            using (FontesSPForm fontes = new FontesSPForm(clbServicePack.CheckedItems,
+                       new FileInfo(Path.Combine(Path.GetTempPath(), "BeltaroServicePack", "FontesSP.xml")), txtSenha.Text))
+                fontes.ShowDialog(this);
         }
 
         private void btnAplicar_Click(object sender, EventArgs e)
