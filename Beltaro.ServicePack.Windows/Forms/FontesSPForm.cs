@@ -9,8 +9,8 @@ namespace Beltaro.ServicePack.Windows.Forms
 {
     public partial class FontesSPForm : System.Windows.Forms.Form
     {
-        Util.Classes.clsData data = new clsData();
-        Util.Classes.clsFunctions funcao = new clsFunctions();
+        clsData data = new clsData();
+        clsFunctions funcao = new clsFunctions();
 
         CheckedListBox.CheckedItemCollection _checkedItems = null;
         FileInfo _pastaArquivoDestino = null;
@@ -20,7 +20,7 @@ namespace Beltaro.ServicePack.Windows.Forms
         /// Checked items must be FileInfo objects. Otherwise the foreach cast throws, and the error
         /// is shown by the message box in Load.
         /// </summary>
-        public FontesSPForm(CheckedListBox.CheckedItemCollection checkedItems, System.IO.FileInfo pastaArquivoDestino, string password)
+        public FontesSPForm(CheckedListBox.CheckedItemCollection checkedItems, FileInfo pastaArquivoDestino, string password)
         {
             InitializeComponent();
             _checkedItems = checkedItems;

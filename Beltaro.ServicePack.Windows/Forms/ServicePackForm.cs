@@ -14,8 +14,8 @@ namespace Beltaro.ServicePack.Windows.Forms
     /// </summary>
     public partial class ServicePackForm : System.Windows.Forms.Form
     {
-        Util.Classes.clsData data = new clsData();
-        Util.Classes.clsFunctions funcao = new clsFunctions();
+        clsData data = new clsData();
+        clsFunctions funcao = new clsFunctions();
         clsFunctionsSP funcoesSP = new clsFunctionsSP();
 
         public ServicePackForm()
