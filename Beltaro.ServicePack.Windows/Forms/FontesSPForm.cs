@@ -39,9 +39,9 @@ namespace Beltaro.ServicePack.Windows.Forms
         {
             try
             {
-                foreach (FileInfo c in _checkedItems)
+                foreach (FileInfo arquivo in _checkedItems)
                 {
-                    funcao.UnZipFiles(c.FullName, _pastaArquivoDestino.DirectoryName.Replace("BeltaroServicePack", ""), _pastaArquivoDestino.Name, _password);
+                    funcao.UnZipFiles(arquivo.FullName, _pastaArquivoDestino.DirectoryName.Replace("BeltaroServicePack", ""), _pastaArquivoDestino.Name, _password);
                     // If the unpacked change list is missing, the tree is left as it was.
                     if (File.Exists(_pastaArquivoDestino.FullName))
                     {
@@ -52,12 +52,12 @@ namespace Beltaro.ServicePack.Windows.Forms
                         // and a non-numeric id throws. Distinct runs on the anonymous projection,
                         // which compares by field values, so repeated module/transaction/version
                         // rows collapse to one.
-                        var lstFonteLxBeltaroVersao = (from c1 in ds.Tables["clsLxControleAlteracaoFonteLxBeltaroVersao"].AsEnumerable()
+                        var lstFonteLxBeltaroVersao = (from cafv in ds.Tables["clsLxControleAlteracaoFonteLxBeltaroVersao"].AsEnumerable()
                                                     join caf in ds.Tables["clsLxControleAlteracaoFonte"].AsEnumerable()
-                                        on Convert.ToInt32(c1.Field<string>("IdLxControleAlteracaoFonte")) equals Convert.ToInt32(caf.Field<string>("Id"))
-                                                    select new { c1, caf }).OrderBy(c1 => c1.caf.Field<string>("DescricaoModulo"))
-                                        .ThenBy(c2 => c2.caf.Field<string>("CodigoTransacao"))
-                                        .Select(s => new { DescricaoModulo = s.caf.Field<string>("DescricaoModulo"), CodigoTransacao = s.caf.Field<string>("CodigoTransacao"), DescricaoBeltaroVersao = s.c1.Field<string>("DescricaoBeltaroVersao") })
+                                        on Convert.ToInt32(cafv.Field<string>("IdLxControleAlteracaoFonte")) equals Convert.ToInt32(caf.Field<string>("Id"))
+                                                    select new { cafv, caf }).OrderBy(s => s.caf.Field<string>("DescricaoModulo"))
+                                        .ThenBy(s => s.caf.Field<string>("CodigoTransacao"))
+                                        .Select(s => new { DescricaoModulo = s.caf.Field<string>("DescricaoModulo"), CodigoTransacao = s.caf.Field<string>("CodigoTransacao"), DescricaoBeltaroVersao = s.cafv.Field<string>("DescricaoBeltaroVersao") })
                                         .Distinct()
                                         .Select(s => new Beltaro.ServicePack.Classes.clsLxControleAlteracaoFonteLxBeltaroVersao
                                         {
